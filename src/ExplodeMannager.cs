@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Reveals its own GameObject, which starts inactive.
+/// </summary>
+public class ExplodeMannager : MonoBehaviour
+{
+    public void explode(){
+        gameObject.SetActive(true);
+    }
+}
