@@ -24,6 +24,7 @@ public class Pause : MonoBehaviour
        GM.Resume();
     }
     public void ExitBtn(){
+       Time.timeScale =1;
        SceneManager.LoadScene("MainMenu");
     }
     private void Update()

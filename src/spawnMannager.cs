@@ -50,11 +50,13 @@ public class SpawnMannager : MonoBehaviour
     }
     
     /// <summary>
-    /// Repeat rates are set only in Start, so raising the level later does not change them.
+    /// Cars come every 1 - level/10 seconds from the level-up on.
     /// </summary>
     public void IncreaseLevel()
     {
         level++;
+        CancelInvoke("SpawnCar");
+        InvokeRepeating("SpawnCar", 1f - level/10f, 1f - level/10f);
     }
     void SpawnCar()
     {
@@ -76,9 +78,7 @@ public class SpawnMannager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // level/10 is integer division and gives 0 for levels below 10, so cars spawn once a
-        // second.
-        InvokeRepeating("SpawnCar", 2f, 1f - level/10);
+        InvokeRepeating("SpawnCar", 2f, 1f - level/10f);
         // Two overlapping schedules, every 4 and every 7 seconds, give a mixed pickup rhythm.
         InvokeRepeating("SpawnGasoline", 2f, 4f);
         InvokeRepeating("SpawnGasoline", 5f, 7f);
