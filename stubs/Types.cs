@@ -112,7 +112,7 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate { get; set; }
-        public static bool quitCalled { get; private set; }
+        public static bool quitCalled { get; set; }
 
         public static void Quit()
         {
