@@ -135,8 +135,9 @@ public static class Scenes
         Sprite[] frames = Arts("explosion 1", "explosion 2", "explosion 3");
         SpriteRenderer render = explosion.AddComponent<SpriteRenderer>();
         render.sprite = frames[0];
-        Set(explosion.AddComponent<explotion>(), "explo", frames);
-        Set(explosion.GetComponent<explotion>(), "render", render);
+        explotion animation = explosion.AddComponent<explotion>();
+        Set(animation, "explo", frames);
+        Set(animation, "render", render);
         explosion.AddComponent<ExplodeMannager>();
         explosion.SetActive(false);
 
