@@ -34,7 +34,8 @@ public class GameTests
     static T Find<T>() => Object.FindObjectOfType<T>();
     static string Scene() => SceneManager.GetActiveScene().name;
     static string Text(string name) => GameObject.Find(name).GetComponent<TMP_Text>().text;
-    static string Sprite(string name) => GameObject.Find(name).GetComponent<SpriteRenderer>().sprite.name;
+    static string Sprite(string name) => (GameObject.Find(name).GetComponent<SpriteRenderer>()?.sprite
+        ?? GameObject.Find(name).GetComponent<UnityEngine.UI.Image>().sprite).name;
     static float X(string name) => GameObject.Find(name).transform.position.x;
     static float Y(string name) => GameObject.Find(name).transform.position.y;
     static bool Playing(string clip) => Engine.Objects.Where(o => o.activeInHierarchy)
@@ -83,7 +84,7 @@ public class GameTests
         List<string> shown = new List<string>();
         for (int i = 0; i < 5; i++)
         {
-            shown.Add(GameObject.Find("splash").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            shown.Add(Sprite("splash"));
             Do("wait 1");
         }
         Assert.Equal(new[] { "layout 1", "layout 2", "layout 3", "layout 4", "layout 1" }, shown);
@@ -144,7 +145,7 @@ public class GameTests
         Do("wait 0.1");
         Find<SpawnMannager>().Stop();
         Assert.Equal(1, Find<PlayerController>().fuel);
-        Assert.Equal("speedometer 1", GameObject.Find("speedometer").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("speedometer 1", Sprite("speedometer"));
         Pick("fuel");
         Pick("fuel");
         Assert.Equal("X2", Text("multiplier"));
@@ -153,7 +154,7 @@ public class GameTests
         Do("wait 10");
         Assert.Equal(2, Find<PlayerController>().fuel);
         Assert.Equal(road - 5, Find<BackgroundMovement>().GetVelocity());
-        Assert.Equal("speedometer 2", GameObject.Find("speedometer").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("speedometer 2", Sprite("speedometer"));
         Assert.Equal("X1", Text("multiplier"));
     }
 
