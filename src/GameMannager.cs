@@ -97,7 +97,7 @@ public class GameMannager : MonoBehaviour
         // reports gone.
         if (endGame){
             obstacles = GameObject.FindGameObjectsWithTag("car");
-            DesapperCar();
+            DisappearCars();
             spawn.Stop();
             Player.CancelInvoke();
             score.Stop();
@@ -145,7 +145,7 @@ public class GameMannager : MonoBehaviour
             car.GetComponent<ObstaclesMovement>().Stop();
         }
     }
-    public void DesapperCar()
+    public void DisappearCars()
     {
         foreach(GameObject  car in obstacles){
             car.SetActive(false);

@@ -40,9 +40,9 @@ public class Persecution : MonoBehaviour
         // Set first so Update does not start this coroutine again next frame.
         catchUP = true;
         GM.Stop();
-        GM.DesapperCar();
+        GM.DisappearCars();
         policeEnd.SetActive(true);
-        player.SoptMovement();
+        player.StopMovement();
         yield return new WaitForSeconds(3f);
         player.isDeath = true;
         audioSource.Stop();

@@ -77,7 +77,7 @@ public class PlayerController : MonoBehaviour
     {
         return fuel;
     }
-    public void SoptMovement()
+    public void StopMovement()
     {
         move = false;
     }
