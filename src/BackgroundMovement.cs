@@ -20,8 +20,8 @@ public class BackgroundMovement : MonoBehaviour
     public int level = 1;
 
     /// <summary>
-    /// Each fuel step changes scroll speed by this much, so the starting 28 drops to 23 after one
-    /// unpickup-ed fuel tick.
+    /// Each fuel step changes scroll speed by this much, so the starting 28 drops to 23 when one
+    /// fuel is lost.
     /// </summary>
     private int velocityVariation = 5;
     // Start is called before the first frame update

@@ -7,8 +7,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, through the scenes that example/ builds and its commands,
-/// then the rules the jobs rest on.
+/// One test for each thing the game does, through the scenes that example/ builds and its commands,
+/// then the rules those rest on.
 /// </summary>
 public class GameTests
 {
